@@ -1,0 +1,11 @@
+namespace ElleLix.Visualization.GraphicLibrary
+{
+    /// <summary>
+    /// Paired hooks; whatever AddBehavior attaches, RemoveBehavior is expected to detach.
+    /// </summary>
+    public interface IContainerAddRemove
+    {
+        void AddBehavior();
+        void RemoveBehavior();
+    }
+}

@@ -1,0 +1,11 @@
+namespace ElleLix.Visualization.GraphicLibrary
+{
+   public interface IPopupStatusCallback
+   {
+      /// <summary>
+      /// Called once the popup described by popupInfo has closed.
+      /// </summary>
+      void OnPopupClosed(aaShowPopupInfo popupInfo);
+   }
+
+}

@@ -1,0 +1,7 @@
+namespace ElleLix.Visualization.GraphicLibrary
+{
+    public enum OverrideValueType
+    {
+        Text = 0,
+    }
+}
