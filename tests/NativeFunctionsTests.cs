@@ -101,13 +101,12 @@ namespace CymeTix.Tests
 		[Fact]
 		public void SendKeysTypesIntoTheFocusedControl()
 		{
-			using (Form form = new Form())
+			using (Form form = Windows.Show("SendKeys target"))
 			{
 				TextBox box = new TextBox();
 				form.Controls.Add(box);
-				form.Show();
 				box.Focus();
-				Assert.True(Windows.WaitFor(() => box.Focused));
+				Assert.True(Windows.WaitFor(() => Form.ActiveForm == form && box.Focused));
 				Functions.SendKeys("abc");
 				Assert.True(Windows.WaitFor(() => box.Text == "abc"));
 			}
