@@ -7,7 +7,6 @@ set -e
 cd "$(dirname "$0")"
 dotnet build CymeTix.sln -nologo -v q
 for c in stubs/*/*.c; do
-    [ -e "$c" ] || continue
     gcc -shared -fPIC -Wall -o "bin/lib$(basename "$c" .c).so" "$c" -lX11
 done
 case "$1" in
