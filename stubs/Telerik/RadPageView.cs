@@ -15,7 +15,6 @@ namespace Telerik.WinControls.UI
     [Flags]
     public enum StripViewButtons
     {
-        None = 0,
         LeftScroll = 1,
         RightScroll = 2
     }
