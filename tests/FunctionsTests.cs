@@ -111,7 +111,9 @@ namespace CymeTix.Tests
 			Assert.Equal("x a*b", Functions.StringReplace("a*b a*b", "a*b", "x", true, 1, false));
 			Assert.Equal("x x", Functions.StringReplace("A*B a*b", "a*b", "x", false, -1, false));
 			Assert.Equal("cat x", Functions.StringReplace("cat at", "at", "x", true, -1, true));
-			Assert.Equal("a(b", Functions.StringReplace("a(b", "(", "x", true, -1, false));
+			Assert.Equal("axb", Functions.StringReplace("a(b", "(", "x", true, -1, false));
+			Assert.Equal("axb", Functions.StringReplace("a.b", ".", "x", true, -1, false));
+			Assert.Equal("1 $$", Functions.StringReplace("1 EUR", "EUR", "$$", true, -1, false));
 		}
 
 		[Fact]
@@ -147,6 +149,23 @@ namespace CymeTix.Tests
 			Assert.Equal("Thu", Functions.StringFromTime(secs, 4));
 			Assert.Equal("Thursday", Functions.StringFromTime(secs, 5));
 			Assert.Equal("", Functions.StringFromTime(secs, 6));
+			Assert.Equal("Thu Jan 01 22:00:05 1970", InTimeZone("Asia/Tokyo", () => Functions.StringFromTimeLocal(secs, 3)));
+		}
+
+		private static string InTimeZone(string zone, Func<string> format)
+		{
+			string saved = Environment.GetEnvironmentVariable("TZ");
+			Environment.SetEnvironmentVariable("TZ", zone);
+			CultureInfo.CurrentCulture.ClearCachedData();
+			try
+			{
+				return format();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("TZ", saved);
+				CultureInfo.CurrentCulture.ClearCachedData();
+			}
 		}
 
 		[Fact]

@@ -217,10 +217,10 @@ namespace ElleLix.QuickScript
 		}
 
 		/// <summary>
-		/// Matches backslash, asterisk, square brackets and question mark, which StringReplace
-		/// prefixes with a backslash before building its pattern.
+		/// Matches the regular expression metacharacters, which StringReplace prefixes with a
+		/// backslash before building its pattern.
 		/// </summary>
-		public static Regex replaceRegexChars = new Regex(@"[\\\*\[\]\?]");
+		public static Regex replaceRegexChars = new Regex(@"[\\\*\[\]\?\.\+\(\)\$\^\{\}\|]");
 
 
         [FunctionCategory("String")]
@@ -255,7 +255,7 @@ namespace ElleLix.QuickScript
 		public static string StringFromTimeLocal(int SecsSince1_1_70, int StringType)
 		{
 			DateTime aTime = new DateTime(1970, 1, 1).AddSeconds(SecsSince1_1_70);
-			return StringFromTime(aTime, StringType);
+			return StringFromTime(TimeZone.CurrentTimeZone.ToLocalTime(aTime), StringType);
 		}
 
 
@@ -325,7 +325,8 @@ namespace ElleLix.QuickScript
         }
 
         [System.Runtime.InteropServices.DllImport
-            ("msvcr71", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+            ("msvcr71", CharSet = System.Runtime.InteropServices.CharSet.Unicode,
+            CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
         [System.Security.SuppressUnmanagedCodeSecurity]
         static extern void swscanf(String s, String format, out double n);
 
@@ -397,12 +398,13 @@ namespace ElleLix.QuickScript
 									 pattern,
 									 CaseSens ? RegexOptions.None : RegexOptions.IgnoreCase) ;
 
-					// NumToReplace is the Regex.Replace count, where -1 replaces every match.
-					return searcher.Replace(Text, ReplaceWith, NumToReplace) ;	
+					// NumToReplace is the Regex.Replace count, where -1 replaces every match. A
+					// dollar sign in the replacement is doubled so that it stays literal.
+					return searcher.Replace(Text, ReplaceWith.Replace("$", "$$"), NumToReplace) ;	
 				}
 			catch (Exception)
 				{
-					// An invalid pattern or a null argument returns the text unchanged.
+					// A null argument returns the text unchanged.
 					return Text ;
 				}
 		}
@@ -510,9 +512,9 @@ namespace ElleLix.QuickScript
 					break ;
 				}
 
-			// Types 6, 7 and 9 test the ASCII code of the first character; non-ASCII characters
-			// count as '?', which is 63.
-			int ascii = StringASCII(Text) ;
+			// Types 6, 7 and 9 test the code of the first character, so a non-ASCII character
+			// passes none of them.
+			int ascii = c ;
 
 			switch (TestType)
 				{
