@@ -45,16 +45,22 @@ namespace ElleLix.QuickScript
                 bw.Write(100);      // Start string writer
             }
 
-            // The type tag is the ExpressionLoader.Id member with the same name as this class.
-            // Enum.Parse throws if no such member exists.
-            bw.Write((int)Enum.Parse(typeof(SS.ExpressionLoader.Id), GetType().Name));
-            SaveFields(bw);
-
-            if (first)
+            try
             {
-                // The string writer is reset only after every nested node has been saved.
-                SS.MyStringWriter.Uninitialize();
-                Serialization.InProgress = false;
+                // The type tag is the ExpressionLoader.Id member with the same name as this class.
+                // Enum.Parse throws if no such member exists.
+                bw.Write((int)Enum.Parse(typeof(SS.ExpressionLoader.Id), GetType().Name));
+                SaveFields(bw);
+            }
+            finally
+            {
+                if (first)
+                {
+                    // The string writer is reset only after every nested node has been saved, or
+                    // when the save throws, so the thread's next Save starts afresh.
+                    SS.MyStringWriter.Uninitialize();
+                    Serialization.InProgress = false;
+                }
             }
         }
     }
