@@ -18,6 +18,7 @@ namespace EllelixEditorFramework
 
       //script text editor control
       private QuickEditTextEditor m_editor;
+      private EventHandler m_selectionChanged;
       #endregion
 
       #region Constructor and Destructor
@@ -34,12 +35,12 @@ namespace EllelixEditorFramework
          base.Dispose(disposing);
 
          // These are cleared after base.Dispose, leaving the strip with no references to the
-         // labels or the editor.
+         // labels or the editor, and the editor with no handler of the strip.
          m_lineLabel = null;
          m_lineValueLabel = null;
          m_columnLabel = null;
          m_columnValueLabel = null;
-         m_editor = null;
+         ScriptEditor = null;
       }
       #endregion
 
@@ -132,13 +133,16 @@ namespace EllelixEditorFramework
          get { return m_editor; }
          set
          {
+            // The handler is taken off the editor being replaced.
+            if (m_editor != null)
+               m_editor.SelectionChanged -= m_selectionChanged;
             m_editor = value;
 
             // A null editor is only stored, and no handler is attached.
             if (m_editor != null)
             {
                //register to editor's selection change event
-               m_editor.SelectionChanged += delegate(object o, EventArgs e)
+               m_editor.SelectionChanged += m_selectionChanged = delegate(object o, EventArgs e)
                {
                   // The editor and labels are read when the event fires, so the first selection
                   // change replaces the initial "1" values.

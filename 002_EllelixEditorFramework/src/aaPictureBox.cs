@@ -42,8 +42,8 @@ namespace EllelixEditorFramework
         public Image ThumbnailImage
         {
             get { return Image; }
-            // Setting the same image again disposes it before assigning it back.
-            set { ResetImage(); Image = value; }
+            // Setting the same image again keeps it; another image replaces and disposes the old one.
+            set { if (value != Image) ResetImage(); Image = value; }
         }
 
         public Boolean IsThumbnailDirty

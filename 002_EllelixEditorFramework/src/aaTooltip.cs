@@ -22,7 +22,9 @@ namespace EllelixEditorFramework
         
         void OnPopup(object sender, PopupEventArgs e)  
         {  
-            SizeF MyStringSize = e.AssociatedControl.CreateGraphics().MeasureString(this.GetToolTip(e.AssociatedControl), this.newfont);                    
+            SizeF MyStringSize;
+            using (Graphics graphics = e.AssociatedControl.CreateGraphics())
+                MyStringSize = graphics.MeasureString(this.GetToolTip(e.AssociatedControl), this.newfont);                    
             // This adds 4 pixels of width. Text measuring 100.3 by 14.2 gives 104 by 14.
             e.ToolTipSize = new Size(Convert.ToInt32(MyStringSize.Width + 4), Convert.ToInt32(MyStringSize.Height));
         }  
