@@ -1,4 +1,4 @@
-/* Stand-in for the Windows user32.dll calls of Functions (001's QuickScriptLibrary.cs):
+/* Stand-in for the Windows user32.dll calls of Functions (ElleLix.QuickScript/QuickScriptLibrary.cs):
    - the DDE client calls of WWRequest, WWPoke and WWExecute, answered by a DDE server stand-in
      held inside this library: one table of item values keyed by application, topic and item,
      shared by every instance in the process; an execute is written to standard error;
