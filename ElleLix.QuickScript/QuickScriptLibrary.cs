@@ -144,7 +144,7 @@ namespace ElleLix.QuickScript
         [FunctionCategory("Math")]
 		public static double Pi()
 		{
-			return (double)System.Math.PI;
+			return System.Math.PI;
 		}
 
         [FunctionCategory("Math")]
@@ -204,14 +204,14 @@ namespace ElleLix.QuickScript
 
 			// A negative value is reinterpreted as its unsigned 32-bit pattern, matching the
 			// two's-complement output of the radixes above; -1 becomes 4294967295.
-			uint tmp = (uint)((Number < 0) ? (0x100000000L + Number) : Number);
+			uint remaining = (uint)((Number < 0) ? (0x100000000L + Number) : Number);
 			char[] digits = ("0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ").ToCharArray();			
-			String rdxStr = digits[tmp % (int)Base].ToString();
+			String rdxStr = digits[remaining % (int)Base].ToString();
 			// Digits are built least significant first by prepending each remainder.
-			while (tmp >= Base)
+			while (remaining >= Base)
 				{
-				tmp /= (uint)Base;
-				rdxStr = digits[tmp % (int)Base] + rdxStr;
+				remaining /= (uint)Base;
+				rdxStr = digits[remaining % (int)Base] + rdxStr;
 				}
 			return rdxStr;
 		}
@@ -738,9 +738,7 @@ namespace ElleLix.QuickScript
 								DdeGetData(hResult, dst, size, 0);
 								// Drops the last character, the terminating null, and then
 								// trailing line breaks.
-								String nTextArray = new String(dst,0,dst.Length -1);
-								String nText = nTextArray.TrimEnd(new Char[]{'\n','\r'});
-								Attribute.Value=nText;
+								Attribute.Value = new String(dst, 0, dst.Length - 1).TrimEnd(new Char[]{'\n','\r'});
 								return 1;
 								}
 							}
