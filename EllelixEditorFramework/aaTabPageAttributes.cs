@@ -15,7 +15,7 @@ namespace EllelixEditorFramework
 		private System.Windows.Forms.Integration.ElementHost AttributesHost;
 		private bool						isAttributeTabActivated = false;
 		private static Type					aaAttributeControlType;
-		private static ConstructorInfo		aConstructorInfo;
+		private static ConstructorInfo		aaAttributeControlConstructor;
 
 		/// <summary>
 		/// Required designer variable.
@@ -31,7 +31,7 @@ namespace EllelixEditorFramework
 			aaAttributeControlType = attributesTabAssembly.GetType("ElleLix.EditorFramework.View.aaAttributesTab");
 			// aaAttributesTab must have a public parameterless constructor, because the instance
 			// constructor invokes this directly.
-			aConstructorInfo = aaAttributeControlType.GetConstructor(new Type[] { });
+			aaAttributeControlConstructor = aaAttributeControlType.GetConstructor(new Type[] { });
 
 		}
 
@@ -62,7 +62,7 @@ namespace EllelixEditorFramework
 			Controls.Add(AttributesHost);
 
 			//Attach WPF UserControl aaAttributesTab to the ElementHost
-			AttributesHost.Child = (System.Windows.UIElement) aConstructorInfo.Invoke(new Object[]{});
+			AttributesHost.Child = (System.Windows.UIElement) aaAttributeControlConstructor.Invoke(new Object[]{});
 		}
 
 		/// <summary>
@@ -77,11 +77,11 @@ namespace EllelixEditorFramework
 			// retried on the next Activate rather than being skipped.
 			if (isAttributeTabActivated == false)
 			{
-				Type IEditors = AttributesHost.Child.GetType();
+				Type childType = AttributesHost.Child.GetType();
 				// The child's runtime type must expose exactly one public method named Activate
 				// taking no arguments; the lookup is by name, and the null argument list invokes
 				// it with none.
-				IEditors.GetMethod("Activate").Invoke(AttributesHost.Child, null);
+				childType.GetMethod("Activate").Invoke(AttributesHost.Child, null);
                 isAttributeTabActivated = true;
 			}
 		}

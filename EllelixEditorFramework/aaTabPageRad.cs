@@ -159,7 +159,7 @@ namespace EllelixEditorFramework
 				{
 					sDictionaryName = m_Dictionary;
 				}
-				sLocalText = System.Convert.ToString(m_ParentForm.GetLocalizedText(m_PhraseID, sDictionaryName));
+				sLocalText = m_ParentForm.GetLocalizedText(m_PhraseID, sDictionaryName);
 				// A null or empty translation keeps the designed caption, so the tab is never
 				// blanked.
 				if (sLocalText != null && sLocalText != "")
@@ -167,15 +167,13 @@ namespace EllelixEditorFramework
 					base.Text = sLocalText;
 				}
 			}
-			System.EventArgs e = new EventArgs();
-			OnInitialized(e);
+			OnInitialized(new EventArgs());
 		}
 
 		void IaaControl.DataChange(object sItem, object sSubItem, object sVal)
 		{
 			//Fire Programmer defined DataChanged Event
-			DataChangeEventArgs e = new DataChangeEventArgs(sItem, sSubItem, sVal);
-		    OnDataChanged(e);
+			OnDataChanged(new DataChangeEventArgs(sItem, sSubItem, sVal));
 		}
 
 		void IaaControl.Apply()
@@ -185,8 +183,7 @@ namespace EllelixEditorFramework
 			// silently.
 			try
 			{
-				System.EventArgs e = new System.EventArgs();
-				OnApplied(e);
+				OnApplied(new System.EventArgs());
 			}
 			catch (Exception ex)
 			{
@@ -250,11 +247,10 @@ namespace EllelixEditorFramework
 		#region ProcessKey events to handle the Tab or Return keystroke moves within the control
 		protected override bool ProcessDialogChar(char charCode)
 		{
-			bool bRet = base.ProcessDialogChar(charCode);
+			base.ProcessDialogChar(charCode);
 			// The base result is discarded, so every dialog character is reported as handled and
 			// goes no further than this page.
-			bRet = true;
-			return bRet;
+			return true;
 		}
 
 		protected override bool ProcessKeyMessage(ref Message m)
