@@ -10,9 +10,9 @@ namespace ElleLix.QuickScript
 		{
 			// Reuses an already loaded assembly whose full name matches exactly, so no second copy
 			// is loaded.
-			foreach (Assembly ass in AppDomain.CurrentDomain.GetAssemblies())
-				if (name == ass.FullName)
-					return ass;
+			foreach (Assembly loaded in AppDomain.CurrentDomain.GetAssemblies())
+				if (name == loaded.FullName)
+					return loaded;
 
 			try
 			{

@@ -210,9 +210,9 @@ namespace ElleLix.QuickScript
                 }
                 else if (expression is Field)
                 {
-                    Field p = expression as Field;
-                    one = p.FieldInfo.Name;
-                    expression = p.Instance;
+                    Field field = expression as Field;
+                    one = field.FieldInfo.Name;
+                    expression = field.Instance;
                 }
                 else if (expression is ElleLix.QuickScript.Model.CustomProperty)
                 {
@@ -625,8 +625,8 @@ namespace ElleLix.QuickScript
             // QualityOf.
             else if (expression is QualityOf)
             {
-                QualityOf usable = expression as QualityOf;
-                return new EvaluateQuality(Emit(usable.Expression));
+                QualityOf qualityOf = expression as QualityOf;
+                return new EvaluateQuality(Emit(qualityOf.Expression));
             }
 
             // Complement.
